@@ -1,0 +1,4 @@
+public static class ConstantIdentifiers
+{
+    public const string Selected_Partner = "Selected_Partner";
+}
