@@ -190,7 +190,7 @@ public class City
         for (int i = count - 1; i >= 0; i--)
         {
             points[i] = Scenes.Obj(level.name + "Checkpoint" + (i + 1), level, i == 0, "CarArrowTarget");
-            points[i].transform.position = new Vector3(10 * i, 0, 20 + 10 * i);
+            points[i].transform.position = new Vector3(20, 0, 10 * i);
             points[i].AddComponent<CheckPointScript>().Set(("nextChk", i < count - 1 ? points[i + 1] : null), ("blackOut", blackout), ("coinsRewardUI", reward),
                 ("time", time), ("timer", timer), ("otherJobs", zones));
         }
