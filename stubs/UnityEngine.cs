@@ -148,7 +148,7 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
 
-        public Transform parent { get => parentTransform; set => SetParent(value); }
+        public Transform parent => parentTransform;
         public int childCount => children.Count;
         public Vector3 forward => rotation * Vector3.forward;
 
@@ -385,7 +385,8 @@ namespace UnityEngine
             {
                 // The small margin absorbs float error in the sums of frame times.
                 if (!pending.Contains(p) || (p.left -= Time.deltaTime) > 1e-4f) continue;
-                if (p.routine == null || !p.Next()) pending.Remove(p);
+                if (p.routine != null && p.Next()) continue;
+                pending.Remove(p);
                 if (p.routine == null) p.target.Send(p.method);
             }
             foreach (MonoBehaviour b in Live().Where(b => b.GetComponent<Animator>() is Animator a && a.enabled)) b.Send("OnAnimatorIK");
