@@ -22,10 +22,11 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            GameObject[] gone = ((GameObject)obj).Tree().ToArray();
+            GameObject root = (GameObject)obj;
+            GameObject[] gone = root.Tree().ToArray();
             Host.objects.RemoveAll(gone.Contains);
             Host.pending.RemoveAll(p => gone.Contains(p.target.gameObject));
-            ((GameObject)obj).transform.SetParent(null);
+            root.transform.SetParent(null);
         }
     }
 
@@ -62,16 +63,18 @@ namespace UnityEngine
             if (was != activeInHierarchy) Activate(!was);
         }
 
-        // Awake the first time a component is active, then OnEnable; OnDisable when it goes inactive.
         void Activate(bool on)
         {
-            foreach (MonoBehaviour b in Behaviours())
-            {
-                if (on && !b.awoken) { b.awoken = true; b.Send("Awake"); }
-                if (b.enabled) b.Send(on ? "OnEnable" : "OnDisable");
-            }
+            foreach (MonoBehaviour b in Behaviours()) Wake(b, on);
             foreach (Transform child in transform.children.ToList())
                 if (child.gameObject.activeSelf) child.gameObject.Activate(on);
+        }
+
+        // Awake the first time a component is active, then OnEnable; OnDisable when it goes inactive.
+        static void Wake(MonoBehaviour b, bool on)
+        {
+            if (on && !b.awoken) { b.awoken = true; b.Send("Awake"); }
+            if (b.enabled) b.Send(on ? "OnEnable" : "OnDisable");
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -84,12 +87,7 @@ namespace UnityEngine
             component.gameObject = this;
             component.name = name;
             components.Add(component);
-            if (activeInHierarchy && component is MonoBehaviour b)
-            {
-                b.awoken = true;
-                b.Send("Awake");
-                b.Send("OnEnable");
-            }
+            if (activeInHierarchy && component is MonoBehaviour b) Wake(b, true);
             return component;
         }
 
