@@ -197,12 +197,11 @@ public class City
         return points;
     }
 
-    /// <summary>Drives into a zone and presses accept, then leaves the zone.</summary>
+    /// <summary>Drives into a zone and presses accept; the zone closes with the player inside.</summary>
     public void Accept(GameObject zone)
     {
         zone.SendMessage("OnTriggerEnter", playerCollider);
         accept.onClick.Invoke();
-        zone.SendMessage("OnTriggerExit", playerCollider);
     }
 
     public void Pass(GameObject checkpoint) => checkpoint.SendMessage("OnTriggerEnter", playerCollider);

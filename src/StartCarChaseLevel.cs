@@ -28,8 +28,8 @@ public class StartCarChaseLevel : MonoBehaviour
     {
         if (other.gameObject.CompareTag("PlayerCollider"))
         {
-            // Each entry adds a listener and each exit removes them all, so clicks don't pile up
-            // handlers across visits.
+            // Each entry adds a listener and each exit or accept removes them all, so clicks don't
+            // pile up handlers across visits.
             acceptButton.onClick.AddListener(() => { AnimationStart(); });
             title.text = "Car Chase";
             description.text = "Chase the fast moving car before it causes any Damage.";
@@ -67,6 +67,7 @@ public class StartCarChaseLevel : MonoBehaviour
         car.transform.position = playerPosition.position;
         car.transform.rotation = playerPosition.rotation;
 
+        acceptButton.onClick.RemoveAllListeners();
         UI.SetActive(false);
         gameObject.SetActive(false);
         Invoke(nameof(StartAnim), 1f);

@@ -54,6 +54,7 @@ public class StartPickDropLevel : MonoBehaviour
         // the first hint go away 1s later.
         levelObject.SetActive(true);
 
+        acceptButton.onClick.RemoveAllListeners();
         pickDropUI.SetActive(false);
         gameObject.SetActive(false);
         Invoke(nameof(RemoveBlackOut), 1f);

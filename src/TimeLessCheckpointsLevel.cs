@@ -66,6 +66,7 @@ public class TimeLessCheckpointsLevel : MonoBehaviour
         car.transform.GetChild(2).gameObject.SetActive(true);       //Activate The barier
         levelObject.SetActive(true);
 
+        acceptButton.onClick.RemoveAllListeners();
         UI.SetActive(false);
         // A disabled trigger gets no more trigger events, so the offer can't reappear during the
         // job.

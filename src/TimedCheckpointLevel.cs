@@ -31,8 +31,8 @@ public class TimedCheckpointLevel : MonoBehaviour
     {
         if (other.CompareTag("PlayerCollider"))
         {
-            // Added on each entry and cleared on exit, so the shared accept button starts only
-            // this job while the player is in this zone.
+            // Added on each entry and cleared on exit or accept, so the shared accept button starts
+            // only this job while the player is in this zone.
             acceptButton.onClick.AddListener(() => { LevelStart(); });
             title.text = "Timed CheckPoints";
             description.text = "Pass All the Checkpoints in the given time to get 30,000 BitCoins.";
@@ -69,6 +69,7 @@ public class TimedCheckpointLevel : MonoBehaviour
         car.transform.GetChild(2).gameObject.SetActive(true);       //Activate The barier
         levelObject.SetActive(true);
 
+        acceptButton.onClick.RemoveAllListeners();
         UI.SetActive(false);
         gameObject.SetActive(false);
         Invoke(nameof(RemoveBlackOut), 1f);

@@ -107,6 +107,9 @@ public class JobTests
         Assert.Equal(("30000", true, false, AllJobs), (city.coins.text, city.reward.activeSelf, city.barrier.activeSelf, city.OpenJobs()));
         Scenes.Run(2.5f);
         Assert.False(city.reward.activeSelf);
+        // The zone closed with the player inside, so accepting another job must not restart this one.
+        city.Accept(city.pickDrop);
+        Assert.False(city.barrier.activeSelf);
     }
 
     [Fact]
@@ -166,6 +169,9 @@ public class JobTests
         Assert.Equal((false, true), (city.blackout.activeSelf, city.reward.activeSelf));
         Scenes.Run(2);
         Assert.Equal((false, AllJobs, null), (city.reward.activeSelf, city.OpenJobs(), GameObject.Find("IntelligentCar")));
+        city.Accept(city.timeless);
+        Scenes.Run(1);
+        Assert.Equal((1f, false), (Time.timeScale, city.chaseAnim.activeSelf));
     }
 
     [Fact]
