@@ -43,13 +43,13 @@ public class VehicleColorDock : MonoBehaviour
     Color GetVehicleCurrentColor()
     {
         // Only the first tagged body object is read; it must exist and have a MeshRenderer.
-        var _temp = CustomUtilities.FindGameObjectsInChilderenWithTag(_vehicle, "VehicleBody", false);
+        var bodies = CustomUtilities.FindGameObjectsInChilderenWithTag(_vehicle, "VehicleBody", false);
 
-        var _materialTemp = _temp[0].GetComponent<MeshRenderer>().materials;
+        var materials = bodies[0].GetComponent<MeshRenderer>().materials;
 
-		print("Materials Totall: " + _materialTemp.Length);
+		print("Materials Totall: " + materials.Length);
         // Returns the first material whose name contains "body"; white if none does.
-        foreach (var item in _materialTemp)
+        foreach (var item in materials)
         {
             if (item.name.Contains("body"))
             {
@@ -71,24 +71,24 @@ public class VehicleColorDock : MonoBehaviour
     public void OnChangeCallBack(Color _color)
     {
 
-        var _temp = CustomUtilities.FindGameObjectsInChilderenWithTag(_vehicle, "VehicleBody", false);
-        for (var i = 0; i < _temp.Length; i++)
+        var bodies = CustomUtilities.FindGameObjectsInChilderenWithTag(_vehicle, "VehicleBody", false);
+        for (var i = 0; i < bodies.Length; i++)
         {
-            var _materialTemp = _temp[i].GetComponent<MeshRenderer>().materials;
+            var materials = bodies[i].GetComponent<MeshRenderer>().materials;
 
 
-            for (var j = 0; j < _materialTemp.Length; j++)
+            for (var j = 0; j < materials.Length; j++)
             {
-                if (_materialTemp[j].name.Contains("body"))
+                if (materials[j].name.Contains("body"))
                 {
-                    _materialTemp[j].color = _color;
+                    materials[j].color = _color;
                 }
 
                 // Names with "oppositebody" also contain "body", so the colour is set first and
                 // then replaced by its inverse, e.g. red (1,0,0) becomes cyan (0,1,1).
-                if (_materialTemp[j].name.Contains("oppositebody"))
+                if (materials[j].name.Contains("oppositebody"))
                 {
-                    _materialTemp[j].color = new Color((1 - _color.r), (1 - _color.g), (1 - _color.b));
+                    materials[j].color = new Color((1 - _color.r), (1 - _color.g), (1 - _color.b));
                 }
             }
 
