@@ -14,9 +14,8 @@ public class TyreSpin : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Vector3 local = new Vector3(0, 0, 0);
         // A zero rotation leaves the starting orientation unchanged.
-        transform.Rotate(local);
+        transform.Rotate(Vector3.zero);
     }
 
     // Update is called once per frame
